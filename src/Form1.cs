@@ -148,8 +148,9 @@ namespace ProcessPosts
 
                     item.Finish();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Step " + stepSerialNumber + " was not finished: " + ex.Message);
                 }
             }
         }
@@ -176,14 +177,21 @@ namespace ProcessPosts
                 if (responseMessage.StatusCode == HttpStatusCode.Unauthorized)
                 {
                     // the K2 certification user doesn't have rights to take actions on the worklist
+                    MessageBox.Show("Step " + stepSerialNumber + " was not finished: the user has no rights on the worklist.");
                 }
                 else if (responseMessage.StatusCode == HttpStatusCode.BadRequest)
                 {
                     // in this case the above SN doesn't exist
+                    MessageBox.Show("Step " + stepSerialNumber + " was not finished: it is not on the worklist.");
+                }
+                else if (!responseMessage.IsSuccessStatusCode)
+                {
+                    MessageBox.Show("Step " + stepSerialNumber + " was not finished: " + responseMessage.ReasonPhrase);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Step " + stepSerialNumber + " was not finished: " + ex.Message);
             }
         }
     }

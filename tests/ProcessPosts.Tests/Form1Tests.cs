@@ -18,18 +18,23 @@ namespace ProcessPosts.Tests
         private readonly WorkflowServer.WorkflowServer server;
         private readonly Form1 form = new Form1();
         private readonly PostsContext posts = new PostsContext();
+        private readonly System.Windows.Forms.Timer messageCloser = new System.Windows.Forms.Timer { Interval = 50 };
+        private int messageBoxes;
 
         public Form1Tests()
         {
             File.WriteAllText(this.csvPath, "ID,Status,Step Serial Number\n1,Waiting,12_34\n2,Finished,13_35\n3,Waiting,14_36\n");
             this.server = new WorkflowServer.WorkflowServer(this.csvPath);
             this.server.Start();
+            this.messageCloser.Tick += this.CloseMessages;
+            this.messageCloser.Start();
             this.form.Show();
             Application.DoEvents();
         }
 
         public void Dispose()
         {
+            this.messageCloser.Dispose();
             this.form.Close();
             this.server.Stop();
             File.Delete(this.csvPath);
@@ -94,7 +99,7 @@ namespace ProcessPosts.Tests
         [Theory]
         [InlineData("btnPostAPI")]
         [InlineData("btnPostREST")]
-        public void Post_OfAStepFinishedSinceTheListWasRead_LeavesItAsItWasAndTheProgramRunning(string button)
+        public void Post_OfAStepFinishedSinceTheListWasRead_SaysSoAndLeavesItAsItWasAndTheProgramRunning(string button)
         {
             this.FinishOnServer(0);
             this.ClickCell(0);
@@ -102,10 +107,23 @@ namespace ProcessPosts.Tests
             this.Click(button);
             this.PumpUntilThePostsReturn();
 
+            Assert.Equal(1, this.messageBoxes);
             Assert.False(this.server.Fields.ContainsKey("12_34"));
             Assert.Equal("Finished", this.ServerStatus(0));
             this.Click("btnRefresh");
             Assert.Equal("Finished", this.Grid.Rows[0].Cells["Status"].Value);
+        }
+
+        [Fact]
+        public void PostREST_WithTheServerDown_SaysTheStepWasNotFinished()
+        {
+            this.ClickCell(2);
+            this.server.Stop();
+
+            this.Click("btnPostREST");
+            this.PumpUntilThePostsReturn();
+
+            Assert.Equal(1, this.messageBoxes);
         }
 
         private DataGridView Grid
@@ -160,6 +178,16 @@ namespace ProcessPosts.Tests
         {
             SynchronizationContext.SetSynchronizationContext(this.posts);
             this.Find<Button>(button).PerformClick();
+        }
+
+        // counts and closes the message boxes that the form shows
+        private void CloseMessages(object sender, EventArgs e)
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != this.form).ToList())
+            {
+                this.messageBoxes++;
+                box.Close();
+            }
         }
 
         private void PumpUntilThePostsReturn()

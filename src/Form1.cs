@@ -105,13 +105,19 @@ namespace ProcessPosts
             client.CreateConnection();
             client.Connection.Open(hostServerBuilder.ToString());
 
-            var so = client.GetSmartObject("External_System_SmartObject"); // The name of the SmartObject, from the K2 server
-            so.MethodToExecute = "GetList"; // The name of the SmartObject method to execute, from the K2 server
+            try
+            {
+                var so = client.GetSmartObject("External_System_SmartObject"); // The name of the SmartObject, from the K2 server
+                so.MethodToExecute = "GetList"; // The name of the SmartObject method to execute, from the K2 server
 
-            // Grid columns bind by DataPropertyName, so GetList must return ID, Status and Step
-            // Serial Number.
-            this.dataGridView1.DataSource = client.ExecuteListDataTable(so);
-            client.Connection.Close();
+                // Grid columns bind by DataPropertyName, so GetList must return ID, Status and Step
+                // Serial Number.
+                this.dataGridView1.DataSource = client.ExecuteListDataTable(so);
+            }
+            finally
+            {
+                client.Connection.Close();
+            }
         }
 
         private string GetSelectedResponse()

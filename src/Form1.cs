@@ -94,6 +94,10 @@ namespace ProcessPosts
         private void btnRefresh_Click(object sender, EventArgs e)
         {
             this.GetPostedK2ItemsList();
+
+            // hide Post buttons, as the new list selects its first row
+            this.btnPostAPI.Visible = false;
+            this.btnPostREST.Visible = false;
         }
 
         private void GetPostedK2ItemsList()

@@ -48,13 +48,15 @@ namespace ProcessPosts.Tests
         }
 
         [Fact]
-        public void Refresh_ShowsAStepFinishedOnTheServerSinceTheListWasRead()
+        public void Refresh_ShowsAStepFinishedOnTheServerSinceTheListWasRead_AndHidesThePostButtons()
         {
             this.FinishOnServer(0);
+            this.ClickCell(2);
 
             this.Click("btnRefresh");
 
             Assert.Equal("Finished", this.Grid.Rows[0].Cells["Status"].Value);
+            Assert.True(this.PostButtonsVisible(false));
         }
 
         [Fact]

@@ -78,7 +78,7 @@ namespace WorkflowServer
         {
             string[] path = context.Request.Url.AbsolutePath.Trim('/').Split('/');
             string method = context.Request.HttpMethod;
-            int status = 404;
+            HttpStatusCode status = HttpStatusCode.NotFound;
             string body = string.Empty;
             if (method == "GET" && path.SequenceEqual(new[] { "External_System_SmartObject", "GetList" }))
             {
@@ -89,7 +89,7 @@ namespace WorkflowServer
                 }
 
                 body = writer.ToString();
-                status = 200;
+                status = HttpStatusCode.OK;
             }
             else if (method == "POST" && path.Length >= 2 && path[path.Length - 1] == "finish")
             {
@@ -98,12 +98,12 @@ namespace WorkflowServer
             }
 
             byte[] bytes = Encoding.UTF8.GetBytes(body);
-            context.Response.StatusCode = status;
+            context.Response.StatusCode = (int)status;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }
 
-        private int Finish(string serial, string json)
+        private HttpStatusCode Finish(string serial, string json)
         {
             IDictionary<string, object> fields;
             try
@@ -113,7 +113,7 @@ namespace WorkflowServer
             }
             catch (Exception)
             {
-                return 400;
+                return HttpStatusCode.BadRequest;
             }
 
             lock (this.Items)
@@ -121,7 +121,7 @@ namespace WorkflowServer
                 var row = this.Items.Rows.Cast<DataRow>().FirstOrDefault(r => (string)r["Step Serial Number"] == serial);
                 if (row == null || (string)row["Status"] != "Waiting")
                 {
-                    return 400;
+                    return HttpStatusCode.BadRequest;
                 }
 
                 row["Status"] = "Finished";
@@ -129,7 +129,7 @@ namespace WorkflowServer
             }
 
             Console.WriteLine(serial + " finished: " + string.Join(", ", fields.Select(f => f.Key + "=" + f.Value)));
-            return 200;
+            return HttpStatusCode.OK;
         }
     }
 }
